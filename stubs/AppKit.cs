@@ -74,7 +74,7 @@ namespace AppKit
 		{
 			Frame = frame;
 		}
-		public CGRect Frame { get; set; }
+		CGRect Frame;
 		public string Identifier { get; set; }
 		public string ToolTip { get; set; }
 		public NSView[] Subviews { get; private set; } = new NSView[0];
@@ -115,7 +115,7 @@ namespace AppKit
 		public NSButton (CGRect frame) : base (frame)
 		{
 		}
-		public NSButtonType ButtonType { get; private set; }
+		NSButtonType ButtonType;
 		public bool AllowsMixedState { get; set; }
 		public NSCellStateValue State { get; set; }
 		public event EventHandler Activated;
