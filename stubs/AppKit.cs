@@ -72,9 +72,7 @@ namespace AppKit
 		}
 		public NSView (CGRect frame)
 		{
-			Frame = frame;
 		}
-		CGRect Frame;
 		public string Identifier { get; set; }
 		public string ToolTip { get; set; }
 		public NSView[] Subviews { get; private set; } = new NSView[0];
@@ -115,13 +113,11 @@ namespace AppKit
 		public NSButton (CGRect frame) : base (frame)
 		{
 		}
-		NSButtonType ButtonType;
 		public bool AllowsMixedState { get; set; }
 		public NSCellStateValue State { get; set; }
 		public event EventHandler Activated;
 		public void SetButtonType (NSButtonType type)
 		{
-			ButtonType = type;
 		}
 		// Raises Activated, as a click does.
 		public void PerformClick ()
@@ -225,7 +221,8 @@ namespace AppKit
 		public virtual void ReloadData ()
 		{
 			ClearRows ();
-			for (nint row = 0; row < DataSource.GetRowCount (this); row++)
+			nint count = DataSource.GetRowCount (this);
+			for (nint row = 0; row < count; row++)
 				Rows.Add (Columns.Select (c => Delegate.GetViewForItem (this, c, row)).ToArray ());
 			Console.WriteLine (string.Join (" | ", Columns.Select (c => c.Title)));
 			foreach (NSView[] views in Rows)
@@ -256,7 +253,8 @@ namespace AppKit
 		}
 		void AddRows (NSObject parent, int depth)
 		{
-			for (nint i = 0; i < DataSource.GetChildrenCount (this, parent); i++) {
+			nint count = DataSource.GetChildrenCount (this, parent);
+			for (nint i = 0; i < count; i++) {
 				NSObject item = DataSource.GetChild (this, i, parent);
 				NSView[] views = Columns.Select (c => Delegate.GetView (this, c, item)).ToArray ();
 				Rows.Add (views);
