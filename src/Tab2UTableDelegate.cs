@@ -198,7 +198,7 @@ namespace MacMBoxExport
 								{
 									// This is last leaf
 									NodeObj.State=1; // Making Checked + Last Leaf = Normal
-									t1=3; // Parent might be Mixed or normal
+									t1=1; // Parent might be Mixed or normal
 									t2=1;
 								}
 							}
@@ -206,7 +206,7 @@ namespace MacMBoxExport
 							else
 							{
 								NodeObj.State=1; // Making mixed to normal. All child should be unchecked
-								t1=3;
+								t1=1; // Parent might be Mixed or normal
 								t2=1;
 							}
 						}

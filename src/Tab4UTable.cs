@@ -95,7 +95,7 @@ namespace MacMBoxExport
 		}
 		/// <summary>
 		/// Views are reused by the "ProdCell" identifier. Only newly made fields are configured
-		/// here; reused ones keep their earlier settings.
+		/// here; reused ones keep their earlier settings, except the tooltip, which is cleared.
 		/// </summary>
 		public override NSView GetViewForItem (NSTableView tableView, NSTableColumn tableColumn, nint row) {
 
@@ -112,6 +112,7 @@ namespace MacMBoxExport
 				view.Editable = false;
 				view.Cell.LineBreakMode=NSLineBreakMode.TruncatingTail;
 			}
+			view.ToolTip=null;
 
 			// Setup view based on the column selected
 			switch (tableColumn.Title) {

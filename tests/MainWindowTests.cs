@@ -77,6 +77,16 @@ namespace MacMBoxExport
 			CheckBox (tree, 3).PerformClick ();
 			Assert.Equal (1, sent.State);
 			Assert.Equal (NSCellStateValue.Off, CheckBox (tree, 0).State);
+
+			// Below the root: unchecking a leaf, or a mixed folder, leaves its unchecked parent off.
+			Node ("b.pdf", Node ("Sub", inbox));
+			tree.ReloadData ();
+			CheckBox (tree, 2).PerformClick ();
+			CheckBox (tree, 2).PerformClick ();
+			Assert.Equal (NSCellStateValue.Off, CheckBox (tree, 1).State);
+			foreach (int click in Enumerable.Range (0, 3))
+				CheckBox (tree, 3).PerformClick ();
+			Assert.Equal (NSCellStateValue.Off, CheckBox (tree, 1).State);
 		}
 
 		[Fact]
