@@ -75,11 +75,10 @@ namespace MacMBoxExport
 		{
 			try
 			{
-				int ExitCode=state;
 				int Info=0;
 				if (node.HasChildren) {
 					foreach (NodeU no in node.leaf) {
-						if (ExitCode != no.State) {
+						if (state != no.State) {
 							Info = 1;
 							break;
 						}
@@ -145,7 +144,6 @@ namespace MacMBoxExport
 					// The handler captures NodeObj, so each click acts on the node this cell was
 					// built for.
 					CheckBox.Activated+=(sender,e)=>{
-						NSButton button=(NSButton)sender;
 						int t1=0;
 						int t2=0;
 
@@ -344,7 +342,7 @@ namespace MacMBoxExport
 			try
 			{
 				System.IO.FileStream objFilestream = new System.IO.FileStream(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop)  + "/DirInfo.txt", System.IO.FileMode.Append, System.IO.FileAccess.Write);
-				System.IO.StreamWriter objStreamWriter = new System.IO.StreamWriter((System.IO.Stream)objFilestream);
+				System.IO.StreamWriter objStreamWriter = new System.IO.StreamWriter(objFilestream);
 				objStreamWriter.WriteLine(strMessage);
 				objStreamWriter.Close();
 				objFilestream.Close();

@@ -67,8 +67,7 @@ namespace MacMBoxExport
 
 		public override nint GetRowCount (NSTableView tableView)
 		{
-			// The count is converted to nint through its string form.
-			return nint.Parse(Tab4UTableList.Count.ToString());
+			return Tab4UTableList.Count;
 		}
 	}
 	#endregion
@@ -119,20 +118,20 @@ namespace MacMBoxExport
 			// Only this column sets a tooltip, because long paths are cut off with a trailing
 			// ellipsis.
 			case "Files/ Folders":
-				view.StringValue = DataSource.Tab4UTableList [int.Parse (row.ToString ())].FirstColumn;
-				view.ToolTip=DataSource.Tab4UTableList [int.Parse (row.ToString ())].FirstColumn;
+				view.StringValue = DataSource.Tab4UTableList [(int)row].FirstColumn;
+				view.ToolTip=DataSource.Tab4UTableList [(int)row].FirstColumn;
 				break;
 			case "Total Counts":
-				view.StringValue = DataSource.Tab4UTableList [int.Parse (row.ToString ())].SecondColumn;
+				view.StringValue = DataSource.Tab4UTableList [(int)row].SecondColumn;
 				break;
 			case "UnLocked Counts":
-				view.StringValue = DataSource.Tab4UTableList [int.Parse (row.ToString ())].ThirdColumn;
+				view.StringValue = DataSource.Tab4UTableList [(int)row].ThirdColumn;
 				break;
 			case "Failed Counts":
-				view.StringValue = DataSource.Tab4UTableList [int.Parse (row.ToString ())].ForthColumn;
+				view.StringValue = DataSource.Tab4UTableList [(int)row].ForthColumn;
 				break;
 			case "Status":
-				view.StringValue = DataSource.Tab4UTableList [int.Parse (row.ToString ())].FifthColumn;
+				view.StringValue = DataSource.Tab4UTableList [(int)row].FifthColumn;
 				break;
 			}
 			return view;
