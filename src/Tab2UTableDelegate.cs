@@ -75,16 +75,16 @@ namespace MacMBoxExport
 		{
 			try
 			{
-				int Info=0;
+				int Differs=0;
 				if (node.HasChildren) {
 					foreach (NodeU no in node.leaf) {
 						if (state != no.State) {
-							Info = 1;
+							Differs = 1;
 							break;
 						}
 					}
 				}
-				return Info;
+				return Differs;
 			}
 			catch (Exception ex)
 			{
@@ -144,8 +144,8 @@ namespace MacMBoxExport
 					// The handler captures NodeObj, so each click acts on the node this cell was
 					// built for.
 					CheckBox.Activated+=(sender,e)=>{
-						int t1=0;
-						int t2=0;
+						int ParentState=0;
+						int ChildState=0;
 
 						// A root cycles 1 to 2, then 2 to 1, and 3 to 1; its children follow the
 						// same value.
@@ -155,20 +155,20 @@ namespace MacMBoxExport
 							if (NodeObj.State==1)
 							{
 								NodeObj.State=2; // Making Normal to Checked. All child should be checked
-								t1=2;
-								t2=2;
+								ParentState=2;
+								ChildState=2;
 							}
 							else if (NodeObj.State==2)
 							{
 								NodeObj.State=1; // Making Parent Checked + all child are Checked to Normal. All child should be unchecked
-								t1=1;
-								t2=1;
+								ParentState=1;
+								ChildState=1;
 							}
 							else
 							{
 								NodeObj.State=1; // Making Parent Checked + all child are unChecked to Normal. All child should be unchecked
-								t1=1;
-								t2=1;
+								ParentState=1;
+								ChildState=1;
 							}
 						}
 						else
@@ -178,8 +178,8 @@ namespace MacMBoxExport
 							if (NodeObj.State==1)
 							{
 								NodeObj.State=2; // Making Normal to Checked.
-								t1=2; // Parent might be normal or mixed
-								t2=2; // All child should be checked
+								ParentState=2; // Parent might be normal or mixed
+								ChildState=2; // All child should be checked
 							}
 							// Scenario 2: when state is check
 							else if (NodeObj.State==2)
@@ -189,29 +189,29 @@ namespace MacMBoxExport
 								{
 									//Means this has child
 									NodeObj.State=3; // Making Checked + has Child = Mixed
-									t1=3; // Parent might be Mixed or normal
-									t2=1; // This node has child + parent is mixed, all must be unchecked
+									ParentState=3; // Parent might be Mixed or normal
+									ChildState=1; // This node has child + parent is mixed, all must be unchecked
 								}
 								else
 								{
 									// This is last leaf
 									NodeObj.State=1; // Making Checked + Last Leaf = Normal
-									t1=1; // Parent might be Mixed or normal
-									t2=1;
+									ParentState=1; // Parent might be Mixed or normal
+									ChildState=1;
 								}
 							}
 							// Scenario 3: when state is mixed
 							else
 							{
 								NodeObj.State=1; // Making mixed to normal. All child should be unchecked
-								t1=1; // Parent might be Mixed or normal
-								t2=1;
+								ParentState=1; // Parent might be Mixed or normal
+								ChildState=1;
 							}
 						}
 						// Children are updated before the parents, so ShowAllParent compares
 						// against the new child states.
-						ShowAllNodes(NodeObj,t2);
-						ShowAllParent(NodeObj.Parent,t1);
+						ShowAllNodes(NodeObj,ChildState);
+						ShowAllParent(NodeObj.Parent,ParentState);
 						// The reload rebuilds the cells, and GetNodeObjState then shows the new
 						// State values.
 						outlineView.ReloadData ();
