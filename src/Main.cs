@@ -45,7 +45,7 @@ namespace MacMBoxExport
 				if (Directory.Exists (path)) {
 					foreach (string entry in Directory.GetFileSystemEntries (path).OrderBy (e => e, StringComparer.Ordinal)) {
 						if (Directory.Exists (entry) || entry.EndsWith (".pdf", StringComparison.OrdinalIgnoreCase)) {
-							node.leaf.Add (AddNodes (entry, node));
+							node.Children.Add (AddNodes (entry, node));
 						}
 					}
 				}

@@ -12,9 +12,9 @@ namespace MacMBoxExport
 		public string Name { get; set; }
 		public int State { get; set; } = 1;
 		public NodeU Parent { get; set; }
-		public List<NodeU> leaf = new List<NodeU> ();
+		public List<NodeU> Children = new List<NodeU> ();
 		public bool HasChildren {
-			get { return leaf.Count > 0; }
+			get { return Children.Count > 0; }
 		}
 	}
 }

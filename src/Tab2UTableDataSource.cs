@@ -6,7 +6,7 @@ namespace MacMBoxExport
 {
 	/// <summary>
 	/// Outline data source over the root nodes. A null item stands for the roots; any other item
-	/// gives its leaf list.
+	/// gives its Children list.
 	/// </summary>
 	public class Tab2UTableDataSource : NSOutlineViewDataSource
 	{
@@ -18,11 +18,11 @@ namespace MacMBoxExport
 		#region Override Methods
 		public override nint GetChildrenCount (NSOutlineView outlineView, NSObject item)
 		{
-			return item == null ? Tab2UTableList.Count : ((NodeU)item).leaf.Count;
+			return item == null ? Tab2UTableList.Count : ((NodeU)item).Children.Count;
 		}
 		public override NSObject GetChild (NSOutlineView outlineView, nint childIndex, NSObject item)
 		{
-			return item == null ? Tab2UTableList [(int)childIndex] : ((NodeU)item).leaf [(int)childIndex];
+			return item == null ? Tab2UTableList [(int)childIndex] : ((NodeU)item).Children [(int)childIndex];
 		}
 		public override bool ItemExpandable (NSOutlineView outlineView, NSObject item)
 		{

@@ -48,7 +48,7 @@ namespace MacMBoxExport
 					if (node.Parent==null && node.HasChildren)
 					{
 						int ChkCount=0;
-						foreach (NodeU no in node.leaf) {
+						foreach (NodeU no in node.Children) {
 							if (no.State!=1) {
 								ChkCount=ChkCount+1;
 							}
@@ -77,7 +77,7 @@ namespace MacMBoxExport
 			{
 				int Differs=0;
 				if (node.HasChildren) {
-					foreach (NodeU no in node.leaf) {
+					foreach (NodeU no in node.Children) {
 						if (state != no.State) {
 							Differs = 1;
 							break;
@@ -101,7 +101,7 @@ namespace MacMBoxExport
 			try
 			{
 				if (node.HasChildren) {
-					foreach (NodeU no in node.leaf) {
+					foreach (NodeU no in node.Children) {
 						no.State=state;
 						ShowAllNodes (no,state);
 					}

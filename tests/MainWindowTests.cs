@@ -19,7 +19,7 @@ namespace MacMBoxExport
 		static NodeU Node (string name, NodeU parent, int state = 1)
 		{
 			NodeU node = new NodeU { Name = name, Parent = parent, State = state };
-			parent?.leaf.Add (node);
+			parent?.Children.Add (node);
 			return node;
 		}
 		// The tree as Main joins it: a data source with the roots, and the delegate made with it.
